@@ -1,0 +1,8 @@
+namespace RecitationHelperX.Models
+{
+    public class PracticeHtml
+    {
+        public string SegmentsHtml;
+        public string FullHtml;
+    }
+}

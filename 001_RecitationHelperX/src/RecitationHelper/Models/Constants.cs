@@ -1,0 +1,7 @@
+namespace RecitationHelperX.Models
+{
+    public static class Constants
+    {
+        public const string CustomBlankStart = "⤃", CustomBlankEnd = "⤂";
+    }
+}

@@ -1,0 +1,7 @@
+namespace RecitationHelperX.Models
+{
+    public enum PracticeMode
+    {
+        ByWord, BySentence, StartHintBySentence, StartHintByParagraph, Custom
+    }
+}

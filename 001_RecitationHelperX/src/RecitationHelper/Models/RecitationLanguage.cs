@@ -1,0 +1,7 @@
+namespace RecitationHelperX.Models
+{
+    public enum RecitationLanguage
+    {
+        English, Chinese
+    }
+}

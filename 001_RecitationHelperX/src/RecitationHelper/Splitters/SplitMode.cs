@@ -1,0 +1,8 @@
+namespace RecitationHelperX.Splitters
+{
+    public enum SplitMode
+    {
+        ByWord,
+        BySentence
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RecitationHelperX.Utilities
+{
+    public interface IPackageInfo
+    {
+        string Version { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RecitationHelperX.Splitters
+{
+    public class Segment
+    {
+        public string Content { get; set; }
+        public bool IsText { get; set; }
+    }
+}
