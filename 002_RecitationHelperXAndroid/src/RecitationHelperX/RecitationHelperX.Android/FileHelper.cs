@@ -6,7 +6,7 @@ using RecitationHelperX.Droid;
 using RecitationHelperX.Utilities;
 using Xamarin.Forms;
 
-[assembly: Dependency(typeof(FileHelper))]
+[assembly: Dependency(typeof(RecitationHelperX.Droid.FileHelper))]
 namespace RecitationHelperX.Droid
 {
     public class FileHelper : IFileHelper

@@ -11,7 +11,7 @@ using RecitationHelperX.Utilities;
 
 using Xamarin.Forms;
 
-[assembly: Dependency(typeof(PromptDialog))]
+[assembly: Dependency(typeof(RecitationHelperX.Droid.PromptDialog))]
 namespace RecitationHelperX.Droid
 {
     public class PromptDialog : IPromptDialog

@@ -33,7 +33,7 @@ namespace RecitationHelperX.Views
         {
             string renderedContent = null;
 
-            if(practiceMode == PracticeMode.Classic || practiceMode == PracticeMode.BySentence)
+            if(practiceMode == PracticeMode.ByWord || practiceMode == PracticeMode.BySentence)
             {
                 var segments = RecitationSplitter.Split(recitation.PlainContent, recitation.Language, (SplitMode)Enum.Parse(typeof(SplitMode), practiceMode.ToString()));
                 var renderer = new ClassicSegmentsRenderer(GetBlankSettings());
@@ -70,7 +70,7 @@ namespace RecitationHelperX.Views
         {
             var blankSettings = new BlankSettings { Random = random };
 
-            if (practiceMode == PracticeMode.Classic)
+            if (practiceMode == PracticeMode.ByWord)
             {
                 if (recitation.Language == RecitationLanguage.English)
                 {

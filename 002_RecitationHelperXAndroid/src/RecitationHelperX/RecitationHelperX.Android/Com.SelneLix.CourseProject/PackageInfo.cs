@@ -1,5 +1,7 @@
 using RecitationHelperX.Utilities;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(RecitationHelperX.Droid.PackageInfo))]
 namespace RecitationHelperX.Droid
 {
     public class PackageInfo : IPackageInfo
