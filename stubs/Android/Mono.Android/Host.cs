@@ -70,10 +70,12 @@ namespace Android
         }
 
         // The screen as text: page titles and toolbar items, then the texts of labels, buttons, cells and list rows.
-        public static string Screen()
+        public static string Screen() => Describe(Application.ModalStack.LastOrDefault() ?? Application.MainPage);
+
+        public static string Describe(Element element)
         {
             var text = new StringBuilder();
-            Write(Application.ModalStack.LastOrDefault() ?? Application.MainPage, text);
+            Write(element, text);
             return text.ToString();
         }
 
