@@ -36,10 +36,11 @@ namespace RecitationHelperX.Tests
             var user = new User();
             if (recitations.Length > 0)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(user.File("")));
+                Directory.CreateDirectory(Path.Combine(user.Home, "Documents"));
                 System.IO.File.WriteAllText(user.File("recitations.dat"), JsonConvert.SerializeObject(recitations));
             }
             user.Start(tablet);
+            user.Until(() => recitations.All(r => Host.Describe(user.App.MainPage).Contains(r.Title)));
             var welcome = (CarouselPage)user.Page.Parent;
             welcome.CurrentPage = welcome.Children.Last();
             user.Tap("开始背诵");
@@ -66,7 +67,11 @@ namespace RecitationHelperX.Tests
 
         public void Sees(string text) => Until(() => Screen.Contains(text));
 
-        public void Saved(string text) => Until(() => System.IO.File.Exists(File("recitations.dat")) && System.IO.File.ReadAllText(File("recitations.dat")).Contains(text));
+        // Waits until recitations.dat is written whole and meets the condition.
+        public void Saved(Func<string, bool> condition) =>
+            Until(() => System.IO.File.Exists(File("recitations.dat")) && System.IO.File.ReadAllText(File("recitations.dat")) is string data && data.EndsWith("]") && condition(data));
+
+        public void Saved(string text) => Saved(data => data.Contains(text));
 
         static IEnumerable<Element> Tree(Element element) => element.LogicalChildren.SelectMany(Tree).Prepend(element);
 
@@ -80,39 +85,43 @@ namespace RecitationHelperX.Tests
             list.IsGroupingEnabled ? list.ItemsSource.Cast<IEnumerable>().SelectMany(g => g.Cast<object>()) : list.ItemsSource.Cast<object>();
 
         (ListView List, object Item) Row(string text) =>
-            All<ListView>().SelectMany(l => Items(l).Select(i => (l, i))).First(r => TextOf(r.l.CellFor(r.i)) == text);
+            All<ListView>().SelectMany(l => Items(l).Select(i => (l, i))).FirstOrDefault(r => TextOf(r.l.CellFor(r.i)) == text);
 
-        // Taps what shows this text: a toolbar item, a button, a cell or a list row.
-        public void Tap(string text)
+        // Taps what shows this text, once it shows: a toolbar item, a button, a cell or a list row.
+        public void Tap(string text) => Until(() => TryTap(text));
+
+        bool TryTap(string text)
         {
             for (Element element = Page; element != null; element = element.Parent)
             {
                 if (element is Page page && page.ToolbarItems.FirstOrDefault(i => i.Text == text) is ToolbarItem item)
                 {
                     item.Click();
-                    return;
+                    return true;
                 }
             }
             if (All<Button>().FirstOrDefault(b => b.Text == text) is Button button)
                 button.Click();
             else if (All<Cell>().FirstOrDefault(c => TextOf(c) == text) is Cell cell)
                 cell.Tap();
+            else if (Row(text) is (ListView list, object row) && list != null)
+                list.Tap(row);
             else
-            {
-                var row = Row(text);
-                row.List.Tap(row.Item);
-            }
+                return false;
+            return true;
         }
 
         // Opens the menu of a list row and clicks one of its actions.
         public void RowMenu(string row, string action)
         {
+            Until(() => Row(row).List != null);
             var (list, item) = Row(row);
             list.CellFor(item).ContextActions.First(m => m.Text == action).Click();
         }
 
         public void Tab(string title)
         {
+            Until(() => Page.Parent is TabbedPage);
             var tabs = (TabbedPage)Page.Parent;
             tabs.CurrentPage = tabs.Children.First(c => c.Title == title);
         }

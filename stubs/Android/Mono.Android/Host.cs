@@ -112,10 +112,13 @@ namespace Android
                     text.AppendLine($"[{b.Text}]");
                     break;
                 case Entry e:
-                    text.AppendLine(e.Text ?? e.Placeholder);
+                    text.AppendLine(string.IsNullOrEmpty(e.Text) ? e.Placeholder : e.Text);
+                    break;
+                case Picker p:
+                    text.AppendLine(p.SelectedIndex < 0 ? "" : p.Items[p.SelectedIndex]);
                     break;
                 case TextCell c:
-                    text.AppendLine(c.Detail == null ? c.Text : $"{c.Text}: {c.Detail}");
+                    text.AppendLine(string.IsNullOrEmpty(c.Detail) ? c.Text : $"{c.Text}: {c.Detail}");
                     break;
                 case SwitchCell s:
                     text.AppendLine($"{s.Text}: {(s.On ? "开" : "关")}");

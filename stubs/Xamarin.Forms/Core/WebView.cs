@@ -17,12 +17,7 @@ namespace Xamarin.Forms
 
     public class WebView : View
     {
-        static readonly Lazy<Task<IBrowser>> browser = new Lazy<Task<IBrowser>>(() => Puppeteer.LaunchAsync(new LaunchOptions
-        {
-            Headless = true,
-            ExecutablePath = "/usr/bin/chromium",
-            Args = new[] { "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking", "--disable-component-update", "--disable-sync" }
-        }));
+        static readonly Lazy<Task<IBrowser>> browser = new Lazy<Task<IBrowser>>(LaunchAsync);
 
         WebViewSource source;
         Task<IPage> page;
@@ -35,6 +30,19 @@ namespace Xamarin.Forms
                 source = value;
                 page = LoadAsync(((HtmlWebViewSource)value).Html);
             }
+        }
+
+        // One browser for the process, started on first use and ended with it.
+        static async Task<IBrowser> LaunchAsync()
+        {
+            var launched = await Puppeteer.LaunchAsync(new LaunchOptions
+            {
+                Headless = true,
+                ExecutablePath = "/usr/bin/chromium",
+                Args = new[] { "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking", "--disable-component-update", "--disable-sync" }
+            });
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => launched.Process.Kill();
+            return launched;
         }
 
         async Task<IPage> LoadAsync(string html)
