@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Android;
 using Xamarin.Forms;
+using RecitationHelperX.Models;
 using Xunit;
 using static RecitationHelperX.Tests.User;
 
@@ -239,6 +240,201 @@ namespace RecitationHelperX.Tests
             user.Tap("查看原文");
             Assert.Equal("标记\n春江潮水连海平\n海上明月共潮生\n", user.Screen);
             Assert.Equal(18, user.Find<Label>().FontSize);
+        }
+
+        [Fact]
+        public void EditTheTextAndSetCustomBlanks()
+        {
+            var user = Welcomed(Recitation("标记", "春江⤃潮水⤂连海平\n海上明月共潮生"));
+            user.RowMenu("标记", "编辑");
+            user.Tap("点击编辑正文");
+            var tip = user.Alert();
+            Assert.Equal("自己亲手划重点！", tip.Title);
+            tip.Answer("确定");
+            var html = ((HtmlWebViewSource)user.Web().Source).Html;
+            Assert.Contains("font-size: 18px;", html);
+            Assert.Contains(">春江<u>潮水</u>连海平\n海上明月共潮生</div>", html);
+
+            user.Tap("设空");
+            Assert.Equal("请先选中需要设空的文本。", user.Alert().Message);
+            user.Answer("确定");
+            user.Js("var node = document.getElementById('editor').lastChild, range = document.createRange();" +
+                "range.setStart(node, node.nodeValue.indexOf('明月')); range.setEnd(node, node.nodeValue.indexOf('明月') + 2);" +
+                "getSelection().removeAllRanges(); getSelection().addRange(range);");
+            user.Tap("设空");
+            user.Until(() => user.Js("document.querySelectorAll('u').length") == "2");
+            user.Tap("完成");
+            user.Sees("点击编辑正文: 春江潮水连海平\n");
+            user.Tap("保存");
+            user.Saved("\"Content\":\"春江⤃潮水⤂连海平\\n海上⤃明月⤂共潮生\"");
+        }
+
+        [Fact]
+        public void ByWord()
+        {
+            var user = Welcomed(Recitation("中", "春江，潮水"), Recitation("英", "Custom has not been", language: RecitationLanguage.English));
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            Assert.Equal("<span>春</span><span class='blank'>江</span>，<span>潮</span><span class='blank'>水</span>", user.Practice());
+            Assert.Contains("font-size: 18px;", ((HtmlWebViewSource)user.Web().Source).Html);
+            user.Back();
+            user.Back();
+            user.Tap("英");
+            user.Tap("固定隔字词设空");
+            Assert.Equal("<span>Custom</span> <span class='blank'>has</span> <span>not</span> <span class='blank'>been</span>", user.Practice());
+        }
+
+        [Fact]
+        public void BySentence()
+        {
+            var user = Welcomed(Recitation("中", "春江潮水连海平，海上明月共潮生。\n滟滟随波千万里，何处春江无月明！"));
+            user.Tap("中");
+            user.Tap("固定隔句设空");
+            Assert.Equal("<span>春江潮水连海平</span>，<span class='blank'>海上明月共潮生</span>。<br>" +
+                "<span>滟滟随波千万里</span>，<span class='blank'>何处春江无月明</span>！ ", user.Practice());
+        }
+
+        [Fact]
+        public void Random()
+        {
+            var user = Welcomed(Recitation("中", "春江潮水连海平，海上明月共潮生。滟滟随波千万里，何处春江无月明！"));
+            user.Tap("中");
+            user.Tap("随机字词设空");
+            Assert.StartsWith("<span>春</span><span", user.Practice());
+            Assert.Equal(28, user.Practice().Split("<span").Length - 1);
+            user.Back();
+            user.Tap("随机句子设空");
+            Assert.StartsWith("<span>春江潮水连海平</span>，<span", user.Practice());
+            Assert.Equal(4, user.Practice().Split("<span").Length - 1);
+        }
+
+        [Fact]
+        public void FirstWordHint()
+        {
+            var user = Welcomed(Recitation("中", "春江潮水，海上明月。\n滟滟随波，何处春江！"), Recitation("英", "Custom has not. The inner workings", language: RecitationLanguage.English));
+            user.Tap("中");
+            user.Tap("句首字词提示");
+            Assert.Equal("春<span class='blank'>江潮水</span>，海<span class='blank'>上明月</span>。 <br>" +
+                "滟<span class='blank'>滟随波</span>，何<span class='blank'>处春江</span>！ ", user.Practice());
+            Assert.Empty(user.Page.ToolbarItems);
+            user.Back();
+            user.Tap("段首字词提示");
+            Assert.Equal("春<span class='blank'>江潮水</span>，<span class='blank'>海上明月</span>。 <br>" +
+                "滟<span class='blank'>滟随波</span>，<span class='blank'>何处春江</span>！ ", user.Practice());
+            user.Back();
+            user.Back();
+            user.Tap("英");
+            user.Tap("句首字词提示");
+            Assert.Equal("Custom <span class='blank'>has not</span>. The <span class='blank'>inner workings</span> ", user.Practice());
+        }
+
+        [Fact]
+        public void CustomBlanks()
+        {
+            var user = Welcomed(Recitation("标记", "春江⤃潮水⤂连海平\n海上"), Recitation("无标记", "春江"));
+            user.Tap("标记");
+            user.Tap("自定义设空");
+            Assert.Equal("春江<span class='blank'>潮水</span>连海平<br>海上", user.Practice());
+            Assert.Empty(user.Page.ToolbarItems);
+            user.Back();
+            user.Back();
+            user.Tap("无标记");
+            user.Tap("自定义设空");
+            Assert.Equal("未在此篇中找到自定义空。请先编辑此篇正文并设置自定义空。", user.Alert().Message);
+        }
+
+        [Fact]
+        public void Swap()
+        {
+            var user = Welcomed(Recitation("中", "春江潮水"));
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            const string classes = "Array.from(document.querySelectorAll('#content span'), s => s.className).join()";
+            Assert.Equal(",blank,,blank", user.Js(classes));
+            user.Tap("对调");
+            user.Until(() => user.Js(classes) == "blank,,blank,");
+        }
+
+        [Fact]
+        public void Peek()
+        {
+            var user = Welcomed(Recitation("中", "春江"));
+            const string tapBlank = "var blank = document.querySelector('.blank'); blank.click(); getComputedStyle(blank).color";
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            Assert.NotEqual("rgba(0, 0, 0, 0)", user.Js(tapBlank));
+            user.Back();
+            user.Back();
+            user.Tab("应用设置");
+            user.Find<SwitchCell>(s => s.Text == "答案速览").On = false;
+            user.Tab("全部篇目");
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            Assert.Equal("rgba(0, 0, 0, 0)", user.Js(tapBlank));
+        }
+
+        [Fact]
+        public void Columns()
+        {
+            var phone = Welcomed();
+            phone.Tab("应用设置");
+            Assert.DoesNotContain("分栏", phone.Screen);
+
+            var user = Welcomed(true, Recitation("中", "春江"));
+            user.Tab("应用设置");
+            user.Find<SwitchCell>(s => s.Text == "每行字词数较多时将文本分栏").On = true;
+            user.All<Stepper>(user.Cell("字号")).Single().Value = 24;
+            user.Tab("全部篇目");
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            var html = ((HtmlWebViewSource)user.Web().Source).Html;
+            Assert.Contains("<style id=\"styleMultiColumns\">@media (min-width: 1138px) and (max-width: 1719px)", html);
+            Assert.Contains("@media (min-width: 1720px)", html);
+        }
+
+        [Fact]
+        public void Settings()
+        {
+            var user = Welcomed(Recitation("中", "春江潮水连海平"));
+            user.Tab("应用设置");
+            Assert.Contains("# 中文固定隔字设空\n隔字数\n1\n设空数\n1\n", user.Screen);
+            user.All<Stepper>(user.Cell("隔字数")).Single().Value = 2;
+            Assert.Contains("# 中文固定隔字设空\n隔字数\n2\n", user.Screen);
+            user.Tab("全部篇目");
+            user.Tap("中");
+            user.Tap("固定隔字词设空");
+            Assert.Equal("<span>春</span><span>江</span><span class='blank'>潮</span><span>水</span><span>连</span><span class='blank'>海</span><span>平</span>", user.Practice());
+
+            user.Back();
+            user.Back();
+            user.Tab("应用设置");
+            user.Tap("还原默认设置");
+            Assert.Equal("确定还原所有设置到其默认值？", user.Alert().Message);
+            user.Answer("还原");
+            Assert.Contains("# 中文固定隔字设空\n隔字数\n1\n", user.Screen);
+            user.Start();
+            Assert.Empty(user.App.ModalStack);
+        }
+
+        [Fact]
+        public void KeepTheRecitations()
+        {
+            var user = Welcomed(Recitation("甲一", "一", "甲"));
+            user.Tap("新建");
+            user.Find<Entry>().Text = "新篇";
+            user.Tap("点击编辑正文");
+            user.Js("document.getElementById('editor').textContent = '新的正文'");
+            user.Answer("确定");
+            user.Tap("完成");
+            user.Tap("保存");
+            user.Saved("新篇");
+            user.Tab("分类浏览");
+            var before = user.Screen;
+
+            user.Start();
+            user.Tab("分类浏览");
+            user.Until(() => user.Screen == before);
+            Assert.StartsWith("背诵助手\n全部篇目 | [分类浏览] | 分类管理 | 应用设置\n分类浏览\n[新建]\n# 默认分类\n新篇: 新的正文\n# 甲\n甲一: 一\n# 示例篇目\n", before);
         }
     }
 }

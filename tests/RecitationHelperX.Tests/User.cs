@@ -79,6 +79,8 @@ namespace RecitationHelperX.Tests
 
         public T Find<T>(Func<T, bool> match = null) => All<T>().First(e => match == null || match(e));
 
+        public Cell Cell(string text) => All<Cell>().First(c => TextOf(c) == text);
+
         static string TextOf(Cell cell) => cell is TextCell textCell ? textCell.Text : Host.Describe(cell).Split('\n')[0];
 
         static IEnumerable<object> Items(ListView list) =>
