@@ -33,7 +33,7 @@ namespace RecitationHelperX.Tests
             Assert.Same(welcome, user.App.ModalStack.Last());
 
             Assert.Equal(6, welcome.Children.Count);
-            welcome.CurrentPage = welcome.Children[5];
+            user.Do(() => welcome.CurrentPage = welcome.Children[5]);
             user.Tap("开始背诵");
             user.Saved("Patterns of Culture");
             var list = "全部篇目\n[新建]\n欢迎使用《背诵助手》: 把一段文字隔字或隔句设空，用大脑记忆力填空，然后对调设空的内容，再次填空……如此反复，可以激发和强化对这段文字的记忆，对背诵有很大的帮助。\n" +
@@ -102,7 +102,7 @@ namespace RecitationHelperX.Tests
             user.Tap("保存");
             Assert.Equal("请输入标题。", user.Alert().Message);
             user.Answer("确定");
-            user.Find<Entry>().Text = "新篇";
+            user.Do(() => user.Find<Entry>().Text = "新篇");
             user.Tap("保存");
             Assert.Equal("请输入正文。", user.Alert().Message);
             user.Answer("确定");
@@ -113,7 +113,7 @@ namespace RecitationHelperX.Tests
             user.Tap("完成");
             user.Tap("分类：");
             user.Tap("示例篇目");
-            user.Find<Picker>().SelectedIndex = 1;
+            user.Do(() => user.Find<Picker>().SelectedIndex = 1);
             user.Tap("保存");
 
             user.Sees("分类浏览\n[新建]\n# 示例篇目\n新篇: Hello world\n春江花月夜");
@@ -129,7 +129,7 @@ namespace RecitationHelperX.Tests
             var user = Welcomed(Recitation("独篇", "内容", "甲"));
             user.RowMenu("独篇", "编辑");
             Assert.Contains("标题：\n独篇\n分类：\n甲\n语言：\n中文\n", user.Screen);
-            user.Find<Entry>().Text = "独篇二";
+            user.Do(() => user.Find<Entry>().Text = "独篇二");
             user.Tap("分类：");
             user.Tap("示例篇目");
             user.Tap("保存");
@@ -138,7 +138,7 @@ namespace RecitationHelperX.Tests
             Assert.DoesNotContain("# 甲", user.Screen);
 
             user.RowMenu("独篇二", "编辑");
-            user.Find<Entry>().Text = "改了";
+            user.Do(() => user.Find<Entry>().Text = "改了");
             user.Tap("取消");
             Assert.Equal("确定放弃所有更改？", user.Alert().Message);
             user.Answer("取消");
@@ -200,7 +200,7 @@ namespace RecitationHelperX.Tests
             user.Tap("甲");
             var sheet = user.Alert();
             Assert.Equal(new[] { "取消", "删除", "移至其他分类" }, sheet.Buttons);
-            sheet.Answer("移至其他分类");
+            user.Answer(sheet, "移至其他分类");
             user.Tap("甲");
             Assert.StartsWith("未进行任何更改", user.Alert().Message);
             user.Answer("确定");
@@ -250,7 +250,7 @@ namespace RecitationHelperX.Tests
             user.Tap("点击编辑正文");
             var tip = user.Alert();
             Assert.Equal("自己亲手划重点！", tip.Title);
-            tip.Answer("确定");
+            user.Answer(tip, "确定");
             var html = ((HtmlWebViewSource)user.Web().Source).Html;
             Assert.Contains("font-size: 18px;", html);
             Assert.Contains(">春江<u>潮水</u>连海平\n海上明月共潮生</div>", html);
@@ -366,7 +366,7 @@ namespace RecitationHelperX.Tests
             user.Back();
             user.Back();
             user.Tab("应用设置");
-            user.Find<SwitchCell>(s => s.Text == "答案速览").On = false;
+            user.Do(() => user.Find<SwitchCell>(s => s.Text == "答案速览").On = false);
             user.Tab("全部篇目");
             user.Tap("中");
             user.Tap("固定隔字词设空");
@@ -382,8 +382,8 @@ namespace RecitationHelperX.Tests
 
             var user = Welcomed(true, Recitation("中", "春江"));
             user.Tab("应用设置");
-            user.Find<SwitchCell>(s => s.Text == "每行字词数较多时将文本分栏").On = true;
-            user.All<Stepper>(user.Cell("字号")).Single().Value = 24;
+            user.Do(() => user.Find<SwitchCell>(s => s.Text == "每行字词数较多时将文本分栏").On = true);
+            user.Do(() => user.All<Stepper>(user.Cell("字号")).Single().Value = 24);
             user.Tab("全部篇目");
             user.Tap("中");
             user.Tap("固定隔字词设空");
@@ -398,7 +398,7 @@ namespace RecitationHelperX.Tests
             var user = Welcomed(Recitation("中", "春江潮水连海平"));
             user.Tab("应用设置");
             Assert.Contains("# 中文固定隔字设空\n隔字数\n1\n设空数\n1\n", user.Screen);
-            user.All<Stepper>(user.Cell("隔字数")).Single().Value = 2;
+            user.Do(() => user.All<Stepper>(user.Cell("隔字数")).Single().Value = 2);
             Assert.Contains("# 中文固定隔字设空\n隔字数\n2\n", user.Screen);
             user.Tab("全部篇目");
             user.Tap("中");
@@ -421,7 +421,7 @@ namespace RecitationHelperX.Tests
         {
             var user = Welcomed(Recitation("甲一", "一", "甲"));
             user.Tap("新建");
-            user.Find<Entry>().Text = "新篇";
+            user.Do(() => user.Find<Entry>().Text = "新篇");
             user.Tap("点击编辑正文");
             user.Js("document.getElementById('editor').textContent = '新的正文'");
             user.Answer("确定");

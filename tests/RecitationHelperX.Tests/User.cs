@@ -41,8 +41,7 @@ namespace RecitationHelperX.Tests
             }
             user.Start(tablet);
             user.Until(() => recitations.All(r => Host.Describe(user.App.MainPage).Contains(r.Title)));
-            var welcome = (CarouselPage)user.Page.Parent;
-            welcome.CurrentPage = welcome.Children.Last();
+            user.Do(() => ((CarouselPage)user.Page.Parent).CurrentPage = ((CarouselPage)user.Page.Parent).Children.Last());
             user.Tap("开始背诵");
             user.Saved("Patterns of Culture");
             return user;
@@ -56,9 +55,12 @@ namespace RecitationHelperX.Tests
         public string Screen => Host.Screen();
         public void Back() => Host.Back();
 
+        // Acts on the app's main thread, as input does.
+        public void Do(Action action) => Host.Run(action);
+
         public void Until(Func<bool> condition)
         {
-            for (var deadline = DateTime.Now.AddSeconds(30); !condition(); Thread.Sleep(20))
+            for (var deadline = DateTime.Now.AddSeconds(30); !Host.Run(condition); Thread.Sleep(20))
             {
                 if (DateTime.Now > deadline)
                     throw new TimeoutException(Screen);
@@ -117,20 +119,18 @@ namespace RecitationHelperX.Tests
         public void RowMenu(string row, string action)
         {
             Until(() => Row(row).List != null);
-            var (list, item) = Row(row);
-            list.CellFor(item).ContextActions.First(m => m.Text == action).Click();
+            Do(() => Row(row).List.CellFor(Row(row).Item).ContextActions.First(m => m.Text == action).Click());
         }
 
         public void Tab(string title)
         {
             Until(() => Page.Parent is TabbedPage);
-            var tabs = (TabbedPage)Page.Parent;
-            tabs.CurrentPage = tabs.Children.First(c => c.Title == title);
+            Do(() => ((TabbedPage)Page.Parent).CurrentPage = ((TabbedPage)Page.Parent).Children.First(c => c.Title == title));
         }
 
         public void OpenMenu(string item)
         {
-            ((MasterDetailPage)App.MainPage).IsPresented = true;
+            Do(() => ((MasterDetailPage)App.MainPage).IsPresented = true);
             Tap(item);
         }
 
@@ -140,7 +140,9 @@ namespace RecitationHelperX.Tests
             return App.Alerts[0];
         }
 
-        public void Answer(string button) => Alert().Answer(button);
+        public void Answer(string button) => Answer(Alert(), button);
+
+        public void Answer(Alert alert, string button) => Do(() => alert.Answer(button));
 
         // Types into the Android prompt dialog and presses one of its buttons.
         public void Prompt(string text, string button)
@@ -148,12 +150,12 @@ namespace RecitationHelperX.Tests
             Until(() => AlertDialog.Showing != null);
             var dialog = AlertDialog.Showing;
             ((EditText)((FrameLayout)dialog.View).GetChildAt(0)).Text = text;
-            dialog.Click(button);
+            Do(() => dialog.Click(button));
         }
 
         public WebView Web()
         {
-            var web = Find<WebView>();
+            var web = Host.Run(() => Find<WebView>());
             Until(() => web.Source != null);
             return web;
         }

@@ -2,11 +2,14 @@
 // (as a new process would), and shows the visible page as text.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using System.Text;
+using System.Threading;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content.PM;
@@ -18,6 +21,7 @@ namespace Android
     public static class Host
     {
         static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
+        static readonly MainThread mainThread = new MainThread();
         static Type launcherType;
 
         public static FormsAppCompatActivity Activity { get; private set; }
@@ -40,37 +44,47 @@ namespace Android
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
             Device.Idiom = tablet ? TargetIdiom.Tablet : TargetIdiom.Phone;
             AlertDialog.Showing = null;
-            Activity = (FormsAppCompatActivity)Activator.CreateInstance(type);
-            Activity.PackageName = (string)manifest.Attribute("package");
-            Activity.PackageManager = new PackageManager(new PackageInfo { PackageName = Activity.PackageName, VersionName = (string)manifest.Attribute(android + "versionName") });
-            Activity.OnCreate(null);
+            Run(() =>
+            {
+                Activity = (FormsAppCompatActivity)Activator.CreateInstance(type);
+                Activity.PackageName = (string)manifest.Attribute("package");
+                Activity.PackageManager = new PackageManager(new PackageInfo { PackageName = Activity.PackageName, VersionName = (string)manifest.Attribute(android + "versionName") });
+                Activity.OnCreate(null);
+            });
             return Activity;
         }
 
-        public static void Back() => Activity.OnBackPressed();
+        public static void Back() => Run(Activity.OnBackPressed);
 
-        // The page on the screen: the top modal page, else the main page, down through its containers.
-        public static Page VisiblePage
+        // Runs a user's action on the app's main thread and waits for it; an exception the app left there comes out here.
+        public static void Run(Action action) => mainThread.Send(_ => action(), null);
+
+        public static T Run<T>(Func<T> function)
         {
-            get
-            {
-                var page = Application.ModalStack.LastOrDefault() ?? Application.MainPage;
-                while (true)
-                {
-                    switch (page)
-                    {
-                        case MasterDetailPage m: page = m.IsPresented ? m.Master : m.Detail; break;
-                        case NavigationPage n: page = n.CurrentPage; break;
-                        case TabbedPage t: page = t.CurrentPage; break;
-                        case CarouselPage c: page = c.CurrentPage; break;
-                        default: return page;
-                    }
-                }
-            }
+            var result = default(T);
+            Run(() => { result = function(); });
+            return result;
         }
 
+        // The page on the screen: the top modal page, else the main page, down through its containers.
+        public static Page VisiblePage => Run(() =>
+        {
+            var page = Application.ModalStack.LastOrDefault() ?? Application.MainPage;
+            while (true)
+            {
+                switch (page)
+                {
+                    case MasterDetailPage m: page = m.IsPresented ? m.Master : m.Detail; break;
+                    case NavigationPage n: page = n.CurrentPage; break;
+                    case TabbedPage t: page = t.CurrentPage; break;
+                    case CarouselPage c: page = c.CurrentPage; break;
+                    default: return page;
+                }
+            }
+        });
+
         // The screen as text: page titles and toolbar items, then the texts of labels, buttons, cells and list rows.
-        public static string Screen() => Describe(Application.ModalStack.LastOrDefault() ?? Application.MainPage);
+        public static string Screen() => Run(() => Describe(Application.ModalStack.LastOrDefault() ?? Application.MainPage));
 
         public static string Describe(Element element)
         {
@@ -144,6 +158,59 @@ namespace Android
             }
             foreach (var child in element.LogicalChildren)
                 Write(child, text);
+        }
+
+        // Android's main thread: the app's code and the continuations of its awaits run there, one at a time.
+        sealed class MainThread : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+            ExceptionDispatchInfo crash;
+
+            public MainThread()
+            {
+                new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach (var action in queue.GetConsumingEnumerable())
+                    {
+                        try
+                        {
+                            action();
+                        }
+                        catch (Exception e)
+                        {
+                            crash = ExceptionDispatchInfo.Capture(e);
+                        }
+                    }
+                }) { IsBackground = true, Name = "main" }.Start();
+            }
+
+            public override void Post(SendOrPostCallback callback, object state) => queue.Add(() => callback(state));
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                if (Current == this)
+                {
+                    callback(state);
+                    return;
+                }
+                using (var done = new ManualResetEventSlim())
+                {
+                    Post(_ =>
+                    {
+                        try
+                        {
+                            callback(state);
+                        }
+                        finally
+                        {
+                            done.Set();
+                        }
+                    }, null);
+                    done.Wait();
+                }
+                Interlocked.Exchange(ref crash, null)?.Throw();
+            }
         }
 
         // Loads the app's own assemblies afresh; the platform (this assembly and Xamarin.Forms) is shared.

@@ -124,13 +124,13 @@ namespace Xamarin.Forms
         public static TargetIdiom Idiom { get; internal set; } = TargetIdiom.Phone;
         public static DeviceInfo Info { get; } = new DeviceInfo();
 
-        public static void StartTimer(TimeSpan interval, Func<bool> callback) =>
-            Task.Run(async () =>
-            {
-                do
-                    await Task.Delay(interval);
-                while (callback());
-            });
+        // Calls back on the thread that started the timer, after each interval, until the callback returns false.
+        public static async void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            do
+                await Task.Delay(interval);
+            while (callback());
+        }
     }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]

@@ -40,23 +40,23 @@ namespace Xamarin.Forms
                 Headless = true,
                 ExecutablePath = "/usr/bin/chromium",
                 Args = new[] { "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking", "--disable-component-update", "--disable-sync" }
-            });
+            }).ConfigureAwait(false);
             AppDomain.CurrentDomain.ProcessExit += (sender, e) => launched.Process.Kill();
             return launched;
         }
 
         async Task<IPage> LoadAsync(string html)
         {
-            var newPage = await (await browser.Value).NewPageAsync();
-            await newPage.SetContentAsync(html);
+            var newPage = await (await browser.Value.ConfigureAwait(false)).NewPageAsync().ConfigureAwait(false);
+            await newPage.SetContentAsync(html).ConfigureAwait(false);
             return newPage;
         }
 
         // The script's value as JSON text with its outer quotes trimmed; null for null or undefined.
         public async Task<string> EvaluateJavaScriptAsync(string script)
         {
-            var result = await (await page).EvaluateFunctionAsync<string>(
-                "script => { const value = (0, eval)(script); return value === undefined || value === null ? null : JSON.stringify(value); }", script);
+            var result = await (await page.ConfigureAwait(false)).EvaluateFunctionAsync<string>(
+                "script => { const value = (0, eval)(script); return value === undefined || value === null ? null : JSON.stringify(value); }", script).ConfigureAwait(false);
             return result != null && result.Length > 1 && result[0] == '"' && result[result.Length - 1] == '"'
                 ? result.Substring(1, result.Length - 2)
                 : result;
