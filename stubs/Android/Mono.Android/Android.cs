@@ -98,10 +98,9 @@ namespace Android.Views
         {
         }
 
-        public bool HasFocus { get; private set; }
         public object WindowToken { get; } = new object();
 
-        public bool RequestFocus() => HasFocus = true;
+        public bool RequestFocus() => true;
 
         public void SetPadding(int left, int top, int right, int bottom)
         {
@@ -170,7 +169,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public bool MainLauncher { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
     }
 

@@ -124,10 +124,6 @@ namespace Xamarin.Forms
 
     public sealed class Binding : BindingBase
     {
-        public Binding()
-        {
-        }
-
         public Binding(string path)
         {
             Path = path;
@@ -135,7 +131,6 @@ namespace Xamarin.Forms
 
         public string Path { get; set; }
         public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
     }
 
     sealed class BindingExpression
@@ -178,7 +173,7 @@ namespace Xamarin.Forms
                 return;
             var value = SelfPath ? source : source.GetType().GetProperty(binding.Path).GetValue(source);
             if (binding.Converter != null)
-                value = binding.Converter.Convert(value, property.ReturnType, binding.ConverterParameter, CultureInfo.CurrentUICulture);
+                value = binding.Converter.Convert(value, property.ReturnType, null, CultureInfo.CurrentUICulture);
             if (binding.StringFormat != null)
                 value = string.Format(binding.StringFormat, value);
             target.SetValue(property, TypeConversion.ConvertTo(value, property.ReturnType), true);
@@ -191,7 +186,7 @@ namespace Xamarin.Forms
             var sourceProperty = source.GetType().GetProperty(binding.Path);
             var value = target.GetValue(property);
             if (binding.Converter != null)
-                value = binding.Converter.ConvertBack(value, sourceProperty.PropertyType, binding.ConverterParameter, CultureInfo.CurrentUICulture);
+                value = binding.Converter.ConvertBack(value, sourceProperty.PropertyType, null, CultureInfo.CurrentUICulture);
             sourceProperty.SetValue(source, TypeConversion.ConvertTo(value, sourceProperty.PropertyType));
         }
     }

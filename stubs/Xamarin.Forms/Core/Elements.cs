@@ -106,7 +106,6 @@ namespace Xamarin.Forms
         public double Opacity { get; set; } = 1;
         public double TranslationX { get; set; }
         public double TranslationY { get; set; }
-        public double Width { get; private set; } = -1;
         public double Height { get; private set; } = -1;
 
         protected virtual void OnSizeAllocated(double width, double height)
@@ -154,7 +153,6 @@ namespace Xamarin.Forms
         public Color TextColor { get; set; }
         public double FontSize { get; set; } = (double)NamedSize.Default;
         public FontAttributes FontAttributes { get; set; }
-        public TextAlignment HorizontalTextAlignment { get; set; }
     }
 
     public class Button : View

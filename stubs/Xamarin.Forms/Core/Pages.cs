@@ -129,7 +129,6 @@ namespace Xamarin.Forms
         }
 
         public Page CurrentPage => stack[stack.Count - 1];
-        public IReadOnlyList<Page> Pages => stack;
 
         public Task PushAsync(Page page)
         {

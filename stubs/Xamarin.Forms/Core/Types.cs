@@ -51,9 +51,7 @@ namespace Xamarin.Forms
         public bool Expands { get; }
         public static readonly LayoutOptions Start = new LayoutOptions(LayoutAlignment.Start, false);
         public static readonly LayoutOptions Center = new LayoutOptions(LayoutAlignment.Center, false);
-        public static readonly LayoutOptions End = new LayoutOptions(LayoutAlignment.End, false);
         public static readonly LayoutOptions Fill = new LayoutOptions(LayoutAlignment.Fill, false);
-        public static readonly LayoutOptions StartAndExpand = new LayoutOptions(LayoutAlignment.Start, true);
         public static readonly LayoutOptions CenterAndExpand = new LayoutOptions(LayoutAlignment.Center, true);
         public static readonly LayoutOptions EndAndExpand = new LayoutOptions(LayoutAlignment.End, true);
         public static readonly LayoutOptions FillAndExpand = new LayoutOptions(LayoutAlignment.Fill, true);
@@ -112,11 +110,6 @@ namespace Xamarin.Forms
         None, Bold, Italic
     }
 
-    public enum TextAlignment
-    {
-        Start, Center, End
-    }
-
     public enum StackOrientation
     {
         Vertical, Horizontal
@@ -170,13 +163,7 @@ namespace Xamarin.Forms
                     : new Thickness(n[0], n[1], n[2], n[3]);
             }
             if (type == typeof(GridLength))
-            {
-                if (text == "Auto")
-                    return new GridLength(1, GridUnitType.Auto);
-                if (text.EndsWith("*"))
-                    return new GridLength(text == "*" ? 1 : double.Parse(text.TrimEnd('*'), CultureInfo.InvariantCulture), GridUnitType.Star);
-                return new GridLength(double.Parse(text, CultureInfo.InvariantCulture), GridUnitType.Absolute);
-            }
+                return new GridLength(text == "*" ? 1 : double.Parse(text.TrimEnd('*'), CultureInfo.InvariantCulture), GridUnitType.Star);
             if (type == typeof(Type))
                 return typeof(Element).Assembly.GetType("Xamarin.Forms." + text);
             if (type == typeof(object))
