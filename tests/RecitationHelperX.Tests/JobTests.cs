@@ -401,6 +401,8 @@ namespace RecitationHelperX.Tests
             user.Do(() => user.All<Stepper>(user.Cell("隔字数")).Single().Value = 2);
             Assert.Contains("# 中文固定隔字设空\n隔字数\n2\n", user.Screen);
             user.Tab("全部篇目");
+            user.Back();
+            user.Start();
             user.Tap("中");
             user.Tap("固定隔字词设空");
             Assert.Equal("<span>春</span><span>江</span><span class='blank'>潮</span><span>水</span><span>连</span><span class='blank'>海</span><span>平</span>", user.Practice());

@@ -178,7 +178,12 @@ namespace Android.App
         {
         }
 
-        public virtual void OnBackPressed()
+        public virtual void OnBackPressed() => Finish();
+
+        // The activity closes: it is paused first.
+        public void Finish() => OnPause();
+
+        protected virtual void OnPause()
         {
         }
     }

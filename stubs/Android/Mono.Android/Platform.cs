@@ -29,14 +29,20 @@ namespace Xamarin.Forms.Platform.Android
             application.SendStart();
         }
 
-        // Back goes to the top modal page, which closes when it doesn't handle it, else to the main page.
+        // Back goes to the top modal page, which closes when it doesn't handle it, else to the main page,
+        // and the activity finishes when that doesn't handle it.
         public override void OnBackPressed()
         {
             var modal = Application.ModalStack.LastOrDefault();
             if (modal == null)
-                Application.MainPage.SendBackButtonPressed();
+            {
+                if (!Application.MainPage.SendBackButtonPressed())
+                    base.OnBackPressed();
+            }
             else if (!modal.SendBackButtonPressed())
                 modal.Navigation.PopModalAsync();
         }
+
+        protected override void OnPause() => Application.SendSleep();
     }
 }

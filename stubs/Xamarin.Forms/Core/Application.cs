@@ -68,6 +68,12 @@ namespace Xamarin.Forms
 
         internal void SendStart() => OnStart();
 
+        internal void SendSleep()
+        {
+            OnSleep();
+            SavePropertiesAsync();
+        }
+
         protected virtual void OnStart()
         {
         }
