@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -27,7 +28,7 @@ namespace RecitationHelperX
 						if (!taskLoad.Result) {
 							await SampleRepository.ImportSamplesAsync ();
 						} 
-					});
+					}, TaskScheduler.FromCurrentSynchronizationContext ()); // 在界面线程上修改列表
 				MainPage = new NavigationPage (new TabsPage ());
 			} else {
 				MainPage = new MainPage ();

@@ -179,6 +179,12 @@ namespace RecitationHelperX.Tests
             user.Tap("新建");
             user.Prompt("随便", "取消");
             Assert.StartsWith("选择分类\n", user.Screen);
+            // Back on the dialog cancels it: the screen stays, and the prompt answers null to its caller.
+            var prompt = user.Prompt();
+            user.Back();
+            Assert.True(prompt.Wait(TimeSpan.FromSeconds(5)));
+            Assert.Null(prompt.Result);
+            Assert.StartsWith("选择分类\n", user.Screen);
             user.Tap("新建");
             user.Prompt("新分类", "确定");
             Assert.Contains("分类：\n新分类\n", user.Screen);

@@ -43,7 +43,7 @@ namespace RecitationHelperX.Tests
         public void StartHintSegmentsRendererKeepsASurrogatePairOrALoneWord()
         {
             var chinese = new StartHintSegmentsRenderer(RecitationLanguage.Chinese, PracticeMode.StartHintBySentence);
-            Assert.Equal("𬴂<span class='blank'>于上路</span> ", chinese.Render(SentenceSplitter.Split("𬴂于上路")));
+            Assert.Equal("&#183554;<span class='blank'>于上路</span> ", chinese.Render(SentenceSplitter.Split("𬴂于上路")));
             var english = new StartHintSegmentsRenderer(RecitationLanguage.English, PracticeMode.StartHintByParagraph);
             Assert.Equal("Stop. <span class='blank'>Go on</span> ", english.Render(SentenceSplitter.Split("Stop. Go on")));
         }
@@ -60,6 +60,9 @@ namespace RecitationHelperX.Tests
             Assert.Equal(new[] { "甲:乙一,乙二,甲一", "默认分类:欢迎使用《背诵助手》" }, Groups());
 
             await RecitationRepository.LoadAsync();
+            Assert.Equal(new[] { "甲:甲一,乙一,乙二", "默认分类:欢迎使用《背诵助手》" }, Groups());
+
+            await RecitationRepository.MoveCategory("甲", "甲");
             Assert.Equal(new[] { "甲:甲一,乙一,乙二", "默认分类:欢迎使用《背诵助手》" }, Groups());
         }
 

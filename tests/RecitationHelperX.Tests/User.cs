@@ -153,6 +153,13 @@ namespace RecitationHelperX.Tests
             Do(() => dialog.Click(button));
         }
 
+        // Shows the head's prompt dialog (its DependencyService implementation, in the app's load context) and returns what it answers.
+        public System.Threading.Tasks.Task<string> Prompt() => Host.Run(() =>
+        {
+            dynamic dialog = Activator.CreateInstance(Host.Activity.GetType().Assembly.GetType("RecitationHelperX.Droid.PromptDialog"));
+            return (System.Threading.Tasks.Task<string>)dialog.ShowAsync("新建分类", null, "确定", "取消");
+        });
+
         public WebView Web()
         {
             var web = Host.Run(() => Find<WebView>());

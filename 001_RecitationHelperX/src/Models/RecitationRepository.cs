@@ -84,7 +84,7 @@ namespace RecitationHelperX.Models
         public async static Task MoveCategory(string oldCategory, string newCategory)
         {
             var group = Groups.FirstOrDefault(g => g.Category == oldCategory);
-            if (group != null)
+            if (group != null && newCategory != oldCategory)
             {
                 foreach (var recitation in group.Reverse())
                 {

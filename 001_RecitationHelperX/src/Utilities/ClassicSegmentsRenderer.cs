@@ -2,6 +2,7 @@ using RecitationHelperX.Models;
 using RecitationHelperX.Splitters;
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Text;
 
 namespace RecitationHelperX.Utilities
@@ -30,7 +31,7 @@ namespace RecitationHelperX.Utilities
                 if (segment.IsText)
                     format = IsBlank() ? "<span class='blank'>{0}</span>" : "<span>{0}</span>";
                     
-                sb.AppendFormat(format, segment.Content.Replace("\n", "<br>"));
+                sb.AppendFormat(format, WebUtility.HtmlEncode(segment.Content).Replace("\n", "<br>"));
             }
             return sb.ToString();
         }

@@ -1,3 +1,5 @@
+using System.Net;
+
 namespace RecitationHelperX.Utilities
 {
     public static class CustomBlanksRenderer
@@ -6,7 +8,7 @@ namespace RecitationHelperX.Utilities
         {
             bool isAssignment = content.Contains("⤃");
 
-            var renderedHtml = content
+            var renderedHtml = WebUtility.HtmlEncode(content)
                 .Replace(
                     "⤃",
                     "<span class='blank'>")

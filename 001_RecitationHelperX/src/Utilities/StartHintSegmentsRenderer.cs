@@ -2,6 +2,7 @@ using RecitationHelperX.Models;
 using RecitationHelperX.Splitters;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
 
 namespace RecitationHelperX.Utilities
@@ -36,8 +37,8 @@ namespace RecitationHelperX.Utilities
                             if (segment.Content.Length > 0)
                             {
                                 var length = char.IsHighSurrogate(segment.Content[0]) ? 2 : 1;
-                                sb.Append(segment.Content.Substring(0, length));
-                                sb.AppendFormat(blankFormat, segment.Content.Substring(length));
+                                sb.Append(WebUtility.HtmlEncode(segment.Content.Substring(0, length)));
+                                sb.AppendFormat(blankFormat, WebUtility.HtmlEncode(segment.Content.Substring(length)));
                             }
                         }
                         else if (language == RecitationLanguage.English)
@@ -45,24 +46,24 @@ namespace RecitationHelperX.Utilities
                             var spaceIndex = segment.Content.IndexOf(' ');
                             if (spaceIndex > -1)
                             {
-                                sb.Append(segment.Content.Substring(0, spaceIndex));
+                                sb.Append(WebUtility.HtmlEncode(segment.Content.Substring(0, spaceIndex)));
                                 sb.Append(' ');
-                                sb.AppendFormat(blankFormat, segment.Content.Substring(spaceIndex + 1));
+                                sb.AppendFormat(blankFormat, WebUtility.HtmlEncode(segment.Content.Substring(spaceIndex + 1)));
                             }
                             else
                             {
-                                sb.Append(segment.Content);
+                                sb.Append(WebUtility.HtmlEncode(segment.Content));
                             }
                         }
                     }
                     else
                     {
-                        sb.AppendFormat(blankFormat, segment.Content);
+                        sb.AppendFormat(blankFormat, WebUtility.HtmlEncode(segment.Content));
                     }
                 }
                 else
                 {
-                    sb.Append(segment.Content);
+                    sb.Append(WebUtility.HtmlEncode(segment.Content));
                 }
             }
             return sb.ToString();

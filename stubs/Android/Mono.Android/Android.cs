@@ -199,11 +199,20 @@ namespace Android.App
         public View View { get; private set; }
         public IEnumerable<string> Buttons => buttons.Keys;
 
+        public event EventHandler CancelEvent;
+
         // Host hook: the user presses a button; the dialog closes.
         public void Click(string button)
         {
             Showing = null;
             buttons[button](this, new DialogClickEventArgs());
+        }
+
+        // Host hook: the user presses back or taps outside the dialog; it is cancelled and closes.
+        public void Cancel()
+        {
+            Showing = null;
+            CancelEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public sealed class Builder

@@ -54,7 +54,14 @@ namespace Android
             return Activity;
         }
 
-        public static void Back() => Run(Activity.OnBackPressed);
+        // Back goes to the dialog on the screen, if any, else to the activity.
+        public static void Back() => Run(() =>
+        {
+            if (AlertDialog.Showing != null)
+                AlertDialog.Showing.Cancel();
+            else
+                Activity.OnBackPressed();
+        });
 
         // Runs a user's action on the app's main thread and waits for it; an exception the app left there comes out here.
         public static void Run(Action action) => mainThread.Send(_ => action(), null);

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,6 +15,7 @@ namespace RecitationHelperX.Views
 	public partial class ContentEditorPage : ContentPage
 	{
         private EditPage editPage;
+        private bool returning;
 
         public ContentEditorPage (EditPage editPage)
 		{
@@ -33,7 +35,7 @@ namespace RecitationHelperX.Views
 
         private async Task InitializeEditorAsync()
         {
-            string content = editPage.EditingContent.Replace("⤃", "<u>").Replace("⤂", "</u>");
+            string content = WebUtility.HtmlEncode(editPage.EditingContent).Replace("⤃", "<u>").Replace("⤂", "</u>");
             if (Device.RuntimePlatform != "Android") content = content.Replace("\n", "<br>");
             string source = await AssemblyResourceService.ReadTextAsync("StaticFiles.ContentEditor.html");
             source = source.Replace("font-size: initial;", $"font-size: {Settings.Current.ContentEditFontSize.ToString()}px;");
@@ -67,6 +69,8 @@ namespace RecitationHelperX.Views
 
         private async Task SaveAndReturnAsync()
         {
+            if (returning) return; // 连按返回键或“完成”时只保存并返回一次
+            returning = true;
             editPage.EditingContent = await GetEditorContentAsync(); // 在PopModalAsync前执行此句
             await Navigation.PopModalAsync();
         }

@@ -43,7 +43,12 @@ namespace RecitationHelperX.Droid
                 tcs.SetResult(null);
             });
 
-            alert.Show();
+            AlertDialog dialog = alert.Show();
+            dialog.CancelEvent += (s, e) => // the back key or a tap outside the dialog cancels it
+            {
+                KeyboardManager.HideKeyboard(editText);
+                tcs.SetResult(null);
+            };
             KeyboardManager.ShowKeyboard(editText);
             return tcs.Task;
         }
