@@ -61,7 +61,7 @@ namespace RecitationHelperX.Models
         }
 
         [JsonIgnore]
-        public string PlainContent => Content.Replace("⤃", "").Replace("⤂", "");
+        public string PlainContent => Content.Replace(Constants.CustomBlankStart, "").Replace(Constants.CustomBlankEnd, "");
 
         public string Category { get; set; } = "默认分类";
 

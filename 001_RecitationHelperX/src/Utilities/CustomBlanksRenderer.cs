@@ -1,3 +1,4 @@
+using RecitationHelperX.Models;
 using System.Net;
 
 namespace RecitationHelperX.Utilities
@@ -6,14 +7,14 @@ namespace RecitationHelperX.Utilities
     {
         public static (bool IsAssignment, string RenderedHtml) Render(string content)
         {
-            bool isAssignment = content.Contains("⤃");
+            bool isAssignment = content.Contains(Constants.CustomBlankStart);
 
             var renderedHtml = WebUtility.HtmlEncode(content)
                 .Replace(
-                    "⤃",
+                    Constants.CustomBlankStart,
                     "<span class='blank'>")
                 .Replace(
-                    "⤂",
+                    Constants.CustomBlankEnd,
                     "</span>")
                 .Replace(
                     "\n",

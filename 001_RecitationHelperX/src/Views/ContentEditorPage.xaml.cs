@@ -35,11 +35,11 @@ namespace RecitationHelperX.Views
 
         private async Task InitializeEditorAsync()
         {
-            string content = WebUtility.HtmlEncode(editPage.EditingContent).Replace("⤃", "<u>").Replace("⤂", "</u>");
+            string content = WebUtility.HtmlEncode(editPage.EditingContent).Replace(Constants.CustomBlankStart, "<u>").Replace(Constants.CustomBlankEnd, "</u>");
             if (Device.RuntimePlatform != "Android") content = content.Replace("\n", "<br>");
             string source = await AssemblyResourceService.ReadTextAsync("StaticFiles.ContentEditor.html");
             source = source.Replace("font-size: initial;", $"font-size: {Settings.Current.ContentEditFontSize.ToString()}px;");
-            source = source.Replace("{{CustomBlankStart}}", "⤃").Replace("{{CustomBlankEnd}}", "⤂"); // Markdown禁止解析双花括号，这里加以替换。
+            source = source.Replace("{{CustomBlankStart}}", Constants.CustomBlankStart).Replace("{{CustomBlankEnd}}", Constants.CustomBlankEnd); // Markdown禁止解析双花括号，这里加以替换。
             source = source.Replace("{{Content}}", content);
             webViewEditor.Source = new HtmlWebViewSource()
             {
