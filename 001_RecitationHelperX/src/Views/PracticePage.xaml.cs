@@ -51,8 +51,8 @@ namespace RecitationHelperX.Views
             {
                 ToolbarItems.Clear();
                 var result = CustomBlanksRenderer.Render(recitation.Content);
-                renderedContent = result.Item2;
-                if (!result.Item1)
+                renderedContent = result.RenderedHtml;
+                if (!result.IsAssignment)
                 {
                     Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                     {

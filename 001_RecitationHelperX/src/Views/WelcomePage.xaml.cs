@@ -46,10 +46,8 @@ namespace RecitationHelperX.Views
                 animatingImages.Add(currentImage);
                 currentImage.TranslationY = Height * 2 / 3;
                 var easing = Easing.CubicOut;
-                var translateYTask = new Func<Task<bool>>(()
-                    => currentImage.TranslateTo(0, (uint)(Height / 16), duration, easing))();
-                var fadeTask = new Func<Task<bool>>(()
-                    => currentImage.FadeTo(1, duration, easing))();
+                var translateYTask = currentImage.TranslateTo(0, (uint)(Height / 16), duration, easing);
+                var fadeTask = currentImage.FadeTo(1, duration, easing);
                 await Task.WhenAll(translateYTask, fadeTask);
                 animatingImages.Remove(currentImage);
             }
