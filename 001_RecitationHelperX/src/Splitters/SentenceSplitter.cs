@@ -4,7 +4,7 @@ namespace RecitationHelperX.Splitters
 {
     public static class SentenceSplitter
     {
-        readonly static string[] setenceEnds = new string[]
+        readonly static string[] sentenceEnds = new string[]
         {
             ", ",
             ",'",
@@ -33,7 +33,7 @@ namespace RecitationHelperX.Splitters
             if (!inputText.EndsWith(" "))
                 inputText += " ";
 
-            var sentences = inputText.Split(EndsTool.DealWithSpaces(setenceEnds), System.StringSplitOptions.RemoveEmptyEntries);
+            var sentences = inputText.Split(EndsTool.DealWithSpaces(sentenceEnds), System.StringSplitOptions.RemoveEmptyEntries);
 
             foreach (var sentence in sentences)
             {
@@ -51,14 +51,14 @@ namespace RecitationHelperX.Splitters
                 }
                 else
                 {
-                    var index2 = sentence.IndexOf(sentenceTrimmed);
+                    var trimmedIndex = sentence.IndexOf(sentenceTrimmed);
 
-                    var chunkSpaceBefore = sentence.Substring(0, index2);
+                    var chunkSpaceBefore = sentence.Substring(0, trimmedIndex);
                     segments.Add(new Segment { Content = chunkSpaceBefore, IsText = false });
 
                     segments.Add(new Segment { Content = sentenceTrimmed, IsText = true });
 
-                    var chunkSpaceAfter = sentence.Substring(index2 + sentenceTrimmed.Length);//由于换行符会合并到 sentence 上，故取值到 sentence 整体的末尾
+                    var chunkSpaceAfter = sentence.Substring(trimmedIndex + sentenceTrimmed.Length);//由于换行符会合并到 sentence 上，故取值到 sentence 整体的末尾
                     segments.Add(new Segment { Content = chunkSpaceAfter, IsText = false });
                 }
                 inputText = inputText.Substring(index + sentence.Length);

@@ -23,8 +23,8 @@ namespace RecitationHelperX.Droid
 
             EditText editText = new EditText(MainActivity.Current) { Text = defaultText };
             FrameLayout container = new FrameLayout(MainActivity.Current);
-            float m = MainActivity.Current.Resources.DisplayMetrics.Density; // convert px values to dp values
-            int margin = (int)(20 * m);
+            float density = MainActivity.Current.Resources.DisplayMetrics.Density; // convert px values to dp values
+            int margin = (int)(20 * density);
             container.SetPadding(margin, 0, margin, 0); // add horizontal padding
             container.AddView(editText);
             alert.SetView(container);
